@@ -10,6 +10,8 @@ public class cubecontroller : MonoBehaviour
     public float speedf5;
     public float speedf6;
     Rigidbody rigbody;
+    // Presses of keys 2, 3, 4 and 6, kept for the next physics step.
+    bool press2, press3, press4, press6;
 
     // Use this for initialization
     void Start()
@@ -46,29 +48,33 @@ public class cubecontroller : MonoBehaviour
         {
             transform.eulerAngles += new Vector3(0f, 0f, -90);
         }
+        press2 |= Input.GetKeyDown("2");
+        press3 |= Input.GetKeyDown("3");
+        press4 |= Input.GetKeyDown("4");
+        press6 |= Input.GetKeyDown("6");
 
 
     }
 
     void FixedUpdate()
     {
-        // Keys 1 and 5 push every physics step while held; the other keys push only on the step
-        // that sees the press.
+        // Keys 1 and 5 push every physics step while held; the other keys push once a press, on the
+        // first step after it.
         if (Input.GetKey("1"))
         {
             // The explosion origin sits one unit out along the face's world direction, so the cube
             // is pushed away from that face, as recoil. The radius is 1.
             rigbody.AddExplosionForce(speedf1, transform.localPosition + transform.TransformDirection(Vector3.down), 1);        
         }
-        if (Input.GetKeyDown("2"))
+        if (press2)
         {
             rigbody.AddExplosionForce(speedf2, transform.localPosition+transform.TransformDirection(Vector3.forward), 1);
         }
-        if (Input.GetKeyDown("3"))
+        if (press3)
         {
             rigbody.AddExplosionForce(speedf3, transform.localPosition + transform.TransformDirection(Vector3.right), 1);
         }
-        if (Input.GetKeyDown("4"))
+        if (press4)
         {
             rigbody.AddExplosionForce(speedf4, transform.localPosition + transform.TransformDirection(Vector3.left), 1);
         }
@@ -76,10 +82,11 @@ public class cubecontroller : MonoBehaviour
         {
             rigbody.AddExplosionForce(speedf5, transform.localPosition + transform.TransformDirection(Vector3.back), 1);
         }
-        if (Input.GetKeyDown("6"))
+        if (press6)
         {
             rigbody.AddExplosionForce(speedf6, transform.localPosition + transform.TransformDirection(Vector3.up), 1);
         }
+        press2 = press3 = press4 = press6 = false;
       
 
     }

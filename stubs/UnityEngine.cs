@@ -1,6 +1,6 @@
 // A plain stand-in for the Unity engine, which is not rebuilt here: only the members that the scripts
-// in src/ and the start call, written from those calls. Engine.Frame is the player loop: one frame is
-// one fixed step. No gravity, no collision response, no renderer.
+// in src/ and the start call, written from those calls. Engine.Frame is the player loop: Engine.steps
+// fixed steps, then Update. No gravity, no collision response, no renderer.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +33,7 @@ namespace UnityEngine
     {
         public static Quaternion identity => default;
         public static Quaternion Euler(Vector3 e) => new(e);
+        public static Quaternion LookRotation(Vector3 d) => Euler(new Vector3(-MathF.Atan2(d.y, MathF.Sqrt(d.x * d.x + d.z * d.z)), MathF.Atan2(d.x, d.z), 0) * (180 / MathF.PI));
         internal N.Quaternion q => N.Quaternion.CreateFromYawPitchRoll(rad.y, rad.x, rad.z);
         Vector3 rad => euler * (MathF.PI / 180);
         public static Vector3 operator *(Quaternion r, Vector3 v) => N.Vector3.Transform(v, r.q);
@@ -134,20 +135,15 @@ namespace UnityEngine
         public Vector3 up => TransformDirection(Vector3.up);
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
-        public void LookAt(Transform target)
-        {
-            Vector3 d = target.position - position;
-            eulerAngles = new Vector3(-MathF.Atan2(d.y, MathF.Sqrt(d.x * d.x + d.z * d.z)), MathF.Atan2(d.x, d.z), 0) * (180 / MathF.PI);
-        }
+        public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position);
     }
 
     public class Rigidbody : Component
     {
-        public float mass = 1;
         public Vector3 velocity;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
-            velocity += force * ((mode == ForceMode.Force ? Engine.step : 1) / mass);
+            velocity += force * (mode == ForceMode.Force ? Engine.step : 1);
 
         // Full force at distance 0 from the box, nothing from the radius on, away from the position.
         public void AddExplosionForce(float force, Vector3 position, float radius)
@@ -217,6 +213,8 @@ namespace UnityEngine
         static readonly List<(int frame, Action run)> due = new();
         static readonly HashSet<(GameObject, GameObject)> touching = new();
         static int frame;
+        // Fixed steps a frame; 0 or 2 stand for a short or a long frame.
+        public static int steps = 1;
         public static float time => frame * step;
 
         internal static void Later(float t, Action run) => due.Add((frame + (int)MathF.Round(t / step), run));
@@ -225,6 +223,7 @@ namespace UnityEngine
         {
             scene.Clear(); due.Clear(); touching.Clear();
             frame = 0;
+            steps = 1;
             Input.held = new();
         }
 
@@ -239,6 +238,20 @@ namespace UnityEngine
                 m.started = true;
                 m.Call("Start");
             }
+            for (int i = 0; i < steps; i++) Step(all);
+            foreach (var g in all) g.SendMessage("Update");
+            frame++;
+            for (int i = 0; i < due.Count; i++)
+                if (due[i].frame <= frame)
+                {
+                    var run = due[i].run;
+                    due.RemoveAt(i--);
+                    run();
+                }
+        }
+
+        static void Step(GameObject[] all)
+        {
             foreach (var g in all) g.SendMessage("FixedUpdate");
             foreach (var g in all)
             {
@@ -261,15 +274,6 @@ namespace UnityEngine
                         a.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = b.gameObject });
                         b.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = a.gameObject });
                     }
-                }
-            foreach (var g in all) g.SendMessage("Update");
-            frame++;
-            for (int i = 0; i < due.Count; i++)
-                if (due[i].frame <= frame)
-                {
-                    var run = due[i].run;
-                    due.RemoveAt(i--);
-                    run();
                 }
         }
     }

@@ -67,6 +67,9 @@ public class GameTests
         Near(new Vector3(0, 10, -5), body.velocity);
         body.velocity = default;
         Engine.Frame("w");
+        Engine.steps = 0;
+        Engine.Frame("2");
+        Engine.steps = 2;
         Engine.Frame("2");
         Near(new Vector3(-5, 0, 0), body.velocity);
     }
@@ -76,14 +79,15 @@ public class GameTests
     {
         var (cube, _, _) = Program.Scene();
         int before = Engine.scene.Count;
-        Engine.Frame("2");
+        Engine.Frame("3");
         var spawned = Engine.scene.Skip(before).ToArray();
         Assert.Equal(new[] { "effect", "item" }, spawned.Select(g => g.name));
         for (int i = 0; i < 48; i++) Engine.Frame();
         foreach (var g in spawned)
         {
             Assert.Equal(cube.transform, g.transform.parent);
-            Near(cube.GetComponent<facesweponcontroller>().face2p.position, g.transform.position);
+            Near(cube.GetComponent<facesweponcontroller>().face3p.position, g.transform.position);
+            Near(Vector3.right, g.transform.forward);
         }
         Engine.Frame();
         Assert.Equal(before, Engine.scene.Count);
